@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ButtonData : MonoBehaviour {
+    public MechPiece piece;
+    public GameObject garageManager;
+}

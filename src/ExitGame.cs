@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class ExitGame : MonoBehaviour {
+
+    public void Exit()
+    {
+
+        Application.Quit();
+    }
+}
