@@ -27,8 +27,8 @@ public class ButtonFactory : MonoBehaviour {
         button.transform.SetParent(buttonManager.transform, false);
         Button b = button.GetComponent<Button>();
         b.onClick.AddListener(delegate() {
-            ItemViewButtonScript.piece = piece;
-            ItemViewButtonScript.ownerButton = button;
+            BuyButtonScript.piece = EquipButtonScript.piece = piece;
+            BuyButtonScript.ownerButton = EquipButtonScript.ownerButton = button;
             dataHolder.text = piece.ToString();
             preview.previewPiece(piece.pieceName, garage);
         });

@@ -205,7 +205,7 @@ public class PieceDictionary
     /// <summary>
     /// Returns null when T is not one of the seven listed piece types.
     /// </summary>
-    public MechPiece getRandomPiece<T>() where T : MechPiece
+    public T getRandomPiece<T>() where T : MechPiece
     {
         MechPiece piece = null;
         if(typeof(T) == typeof(PieceHead))
@@ -237,7 +237,7 @@ public class PieceDictionary
             piece = backWeaponList.RandomItem();
         }
 
-        return piece;
+        return (T)piece;
     }
 
     /// <summary>
