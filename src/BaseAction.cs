@@ -178,12 +178,10 @@ public abstract class BaseAction : MonoBehaviour {
                     // A precondition is missing, this action can't be performed
                     return null;
                 }
-                // Pushed before currentAction so it pops after it: currentAction is re-examined
-                // first, finds the precondition met through the effects applied below, and may be
-                // added to the plan before its provider.
-                stack.Push(actionMeetingPrecondition);
-                changeCurrentWorldState(actionMeetingPrecondition.Effects);
+                // Pushed after currentAction so it pops first: the provider joins the plan, and
+                // applies its effects, before currentAction is examined again.
                 stack.Push(currentAction);
+                stack.Push(actionMeetingPrecondition);
             } else {
                 plan.AddActionToPlan(currentAction);
                 changeCurrentWorldState(currentAction.Effects);

@@ -30,7 +30,8 @@ public class ButtonFactory : MonoBehaviour {
             BuyButtonScript.piece = EquipButtonScript.piece = piece;
             BuyButtonScript.ownerButton = EquipButtonScript.ownerButton = button;
             dataHolder.text = piece.ToString();
-            preview.previewPiece(piece.pieceName, garage);
+            if (preview != null)
+                preview.previewPiece(piece.pieceName, garage);
         });
         b.GetComponentInChildren<Text>().text = piece.pieceName;
 

@@ -53,13 +53,10 @@ public class MechAIPilot : BaseAIPilot {
         Vector3 toAgent = MechNavigationAgent.transform.position - transform.position;
         toAgent.y = 0f;
         if (toAgent.magnitude > FollowDistance) {
-            float anglesOff = gameObject.GetAnglesOffFromFacing(MechNavigationAgent);
-            if (anglesOff > 5f) {
-                m_mechController.RotateRight();
-            } else if (anglesOff < -5f) {
-                m_mechController.RotateLeft();
+            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(toAgent), 0.08f);
+            if (Mathf.Abs(gameObject.GetAnglesOffFromFacing(MechNavigationAgent)) < 45f) {
+                m_mechController.StepForward();
             }
-            m_mechController.StepForward();
         }
     }
 

@@ -38,8 +38,6 @@ public class MechProperties : MonoBehaviour
 	{
 		definition = new MechConstruct();
 		definition.buildRandomConstruct();
-		// Mass is total weight over ten. A total weight of 200 gives mass 20.
-		GetComponent<Rigidbody>().mass = definition.getTotalWeight() / 10f;
 
 		if(this.gameObject.tag == "Player")
 		{
@@ -68,6 +66,8 @@ public class MechProperties : MonoBehaviour
 			// The tag is keyed by instance ID; callDestruct deletes it using the same ID.
 			myTag = HUDHandler.instance.compassManager.addNewTag(gameObject.GetInstanceID());
 		}
+		// Mass is total weight over ten, of the mech that is kept. A total weight of 200 gives mass 20.
+		GetComponent<Rigidbody>().mass = definition.getTotalWeight() / 10f;
 	}
 	
 	// Update is called once per frame

@@ -26,6 +26,11 @@ public class MenuManager : MonoBehaviour
         ShowSelect(SelectPanel);
     }
 
+    public void Update()
+    {
+        this.moneyText.text = "Money: " + DataHandler.instance.data.money;
+    }
+
     public void ShowMenu(MenuControl MenuCall)
     {
         Destroy(PreviewItem.prevPart);

@@ -241,7 +241,7 @@ public class PieceDictionary
     }
 
     /// <summary>
-    /// Picks a random piece of type T priced strictly below cost and reports the leftover budget.
+    /// Picks a random piece of type T priced at most cost and reports the leftover budget.
     /// Returns null with remaining equal to cost when nothing qualifies or T is unlisted.
     /// </summary>
     public T buyAPiece<T>(int cost, out int remaining) where T : MechPiece
@@ -250,9 +250,8 @@ public class PieceDictionary
 
         if (typeof(T) == typeof(PieceHead))
         {
-            // Strict comparison: with cost 1500 the 1500-priced arms are excluded, so only pieces
-            // under 1500 qualify.
-            List<PieceHead> temp = headList.Where(x => x.price < cost).ToList();
+            // A piece priced exactly at the budget qualifies and leaves 0.
+            List<PieceHead> temp = headList.Where(x => x.price <= cost).ToList();
             if (temp.Count > 0)
             {
                 piece = temp.RandomItem();
@@ -260,7 +259,7 @@ public class PieceDictionary
         }
         if (typeof(T) == typeof(PieceBody))
         {
-            List<PieceBody> temp = bodyList.Where(x => x.price < cost).ToList();
+            List<PieceBody> temp = bodyList.Where(x => x.price <= cost).ToList();
             if (temp.Count > 0)
             {
                 piece = temp.RandomItem();
@@ -268,7 +267,7 @@ public class PieceDictionary
         }
         if (typeof(T) == typeof(PieceArms))
         {
-            List<PieceArms> temp = armsList.Where(x => x.price < cost).ToList();
+            List<PieceArms> temp = armsList.Where(x => x.price <= cost).ToList();
             if (temp.Count > 0)
             {
                 piece = temp.RandomItem();
@@ -276,7 +275,7 @@ public class PieceDictionary
         }
         if (typeof(T) == typeof(PieceLegs))
         {
-            List<PieceLegs> temp = legsList.Where(x => x.price < cost).ToList();
+            List<PieceLegs> temp = legsList.Where(x => x.price <= cost).ToList();
             if (temp.Count > 0)
             {
                 piece = temp.RandomItem();
@@ -284,7 +283,7 @@ public class PieceDictionary
         }
         if (typeof(T) == typeof(PieceMainWeapon))
         {
-            List<PieceMainWeapon> temp = mainWeaponList.Where(x => x.price < cost).ToList();
+            List<PieceMainWeapon> temp = mainWeaponList.Where(x => x.price <= cost).ToList();
             if (temp.Count > 0)
             {
                 piece = temp.RandomItem();
@@ -292,7 +291,7 @@ public class PieceDictionary
         }
         if (typeof(T) == typeof(PieceOffhandWeapon))
         {
-            List<PieceOffhandWeapon> temp = offhandWeaponList.Where(x => x.price < cost).ToList();
+            List<PieceOffhandWeapon> temp = offhandWeaponList.Where(x => x.price <= cost).ToList();
             if (temp.Count > 0)
             {
                 piece = temp.RandomItem();
@@ -300,7 +299,7 @@ public class PieceDictionary
         }
         if (typeof(T) == typeof(PieceBackWeapon))
         {
-            List<PieceBackWeapon> temp = backWeaponList.Where(x => x.price < cost).ToList();
+            List<PieceBackWeapon> temp = backWeaponList.Where(x => x.price <= cost).ToList();
             if (temp.Count > 0)
             {
                 piece = temp.RandomItem();

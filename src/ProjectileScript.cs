@@ -8,7 +8,7 @@ public class ProjectileScript : MonoBehaviour
 {
     public BulletProperties data;
     /// How fast a missile turns toward its target
-    public float turnRate = 3f;
+    public float turnRate = 8f;
 
     private int shooterID;
     private GameObject target;

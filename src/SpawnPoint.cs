@@ -12,6 +12,7 @@ public class SpawnPoint : MonoBehaviour
 		{
 			transform.position = hit.point;
 		}
+		Spawn(GameObject.FindGameObjectWithTag("Player").transform);
 	}
 
     //Update the position of the spawned mech to your position for starting level

@@ -66,7 +66,7 @@ public class StrictlyDodgeAction : BaseAction {
         // Compared against squared distances, so infinity works as the first bound.
         float closestEnemyDistance = float.PositiveInfinity;
         var currentPosition = transform.position;
-        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+        GameObject[] enemies = System.Array.FindAll(GameObject.FindGameObjectsWithTag("Enemy"), enemy => enemy != gameObject);
 
         foreach (var enemy in enemies) {
             var fromEnemyToThis = enemy.transform.position - currentPosition;

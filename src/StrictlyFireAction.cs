@@ -20,7 +20,6 @@ public class StrictlyFireAction: BaseFireWeapon {
         // Runs before m_keepDistance is randomised below, so the first range is 25.
         m_weaponRange = m_keepDistance;
         m_pathfinder = GetComponent<BaseAIPilot>().MechNavigationAgent.GetComponent<Pathfinder>();
-        StartCoroutine(RedeterminePathingLoop());
         m_mechController = GetComponent<MechController>();
         m_mechProperties = GetComponent<MechProperties>();
         // Gives a random distance from 25 to 44 per mech.
@@ -60,7 +59,11 @@ public class StrictlyFireAction: BaseFireWeapon {
     }
 
     protected override void StartAction () {
-        m_isRunning = true;
+        // One refresh loop at a time: a loop still waiting goes on for the restarted action.
+        if (!m_isRunning) {
+            m_isRunning = true;
+            StartCoroutine(RedeterminePathingLoop());
+        }
         m_canMove = true;
     }
 
@@ -102,12 +105,14 @@ public class StrictlyFireAction: BaseFireWeapon {
     }
 
     IEnumerator RedeterminePathingLoop() {
-        // This coroutine starts in Start while m_isRunning is still false, so the check fails at
-        // once and the loop body never runs.
+        // Runs while the action is in effect, so a terminated action stops clearing the waypoints.
         while (m_isRunning) {
             yield return new WaitForSeconds(UnityEngine.Random.Range(0.1f, 0.2f));
-            m_pathfinder.ClearWayPoints();
-            m_canMove = true;
+            m_isRunning = IsActionInEffect;
+            if (m_isRunning) {
+                m_pathfinder.ClearWayPoints();
+                m_canMove = true;
+            }
         }
     }
 

@@ -12,5 +12,9 @@ public class WaterTide : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{	
+		// One tide every Time seconds, TideRange above and below where the water started.
+		float range = Mathf.Sin(UnityEngine.Time.time * 2f * Mathf.PI / Time) * TideRange;
+		transform.position += Vector3.up * (range - currentRange);
+		currentRange = range;
 	}
 }
