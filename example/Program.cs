@@ -42,7 +42,10 @@ public static class Program
             if (button == null)
                 Console.WriteLine("no button " + command.Substring(6).Trim());
             else
-                button.onClick.Invoke();
+            {
+                try { button.onClick.Invoke(); }
+                catch (Exception e) { UnityEngine.Debug.LogException(e); }
+            }
             Frame();
             return;
         }

@@ -207,7 +207,7 @@ public static class Scenes
     {
         GameObject mech = Make(name);
         mech.tag = tag;
-        mech.AddComponent<Rigidbody>().drag = 1f;
+        mech.AddComponent<Rigidbody>().drag = 2f;
         CapsuleCollider capsule = mech.AddComponent<CapsuleCollider>();
         capsule.radius = 1f;
         capsule.height = 3f;

@@ -30,4 +30,27 @@ public class GoapTests : GameTest
         Assert.Equal(facts, order);
         Assert.Equal(40f, actor.transform.position.y, 1);
     }
+
+    [Fact]
+    public void SubplansResolveProvidersFirstAndFailWithoutOne()
+    {
+        Load("GoapTest");
+        Engine.Frame();
+        GameObject actor = Named("Actor");
+        List<BaseAction> actions = actor.GetComponents<BaseAction>().ToList();
+        BaseGoal goal = actor.GetComponent<BaseAIPilot>().Goal;
+
+        Plan fromBlue = actor.GetComponent<GetBlue>().GenerateFirstValidSubplan(goal, new BaseWorldState(), actions, new HashSet<BaseAction>());
+        Assert.Equal(new[] { "GetYellow", "GetOrange", "GetGreen", "GetBlue" }, fromBlue.Actions.Select(a => a.ToString()));
+        Plan fromWin = actor.GetComponent<WinGame>().GenerateFirstValidSubplan(goal, new BaseWorldState(), actions, new HashSet<BaseAction>());
+        Assert.Equal(new[] { "GetYellow", "GetOrange", "GetGreen", "GetBlue", "WinGame" }, fromWin.Actions.Select(a => a.ToString()));
+
+        actions.Remove(actor.GetComponent<GetYellow>());
+        Assert.Null(actor.GetComponent<WinGame>().GenerateFirstValidSubplan(goal, new BaseWorldState(), actions, new HashSet<BaseAction>()));
+
+        BaseWorldState world = new BaseWorldState();
+        world.SetStateValue(TestWorldState.Yellow, true);
+        Plan fromOrange = actor.GetComponent<GetGreen>().GenerateFirstValidSubplan(goal, world, actions, new HashSet<BaseAction>());
+        Assert.Equal(new[] { "GetOrange", "GetGreen" }, fromOrange.Actions.Select(a => a.ToString()));
+    }
 }
