@@ -22,6 +22,7 @@ public static class Program
     {
         Scenes.Register();
         SceneManager.LoadScene(args.Length > 0 ? args[0] : "Menu");
+        Frame();
         Screen screen = new Screen();
         screen.Print();
         string line;
@@ -126,7 +127,7 @@ public static class Program
                 if (shown != before && !string.IsNullOrEmpty(shown))
                 {
                     Transform parent = gameObject.transform.parent;
-                    string label = parent != null && parent.GetComponent<Button>() != null ? "button" : "text " + gameObject.name;
+                    string label = parent != null && parent.GetComponent<Button>() != null ? "button" : "text";
                     Console.WriteLine("{0}: {1}{2}", label, shown.TrimEnd('\n').Replace("\n", " | "), text.fontStyle == FontStyle.Bold ? " (bold)" : "");
                 }
                 texts[text] = shown;

@@ -131,7 +131,7 @@ public static class Scenes
         preview.image = Make("Preview Image", previewObject.transform, typeof(RectTransform));
         preview.image.AddComponent<Image>();
         preview.placeHolder = Make("Preview Placeholder", previewObject.transform, typeof(RectTransform));
-        preview.placeHolder.AddComponent<Image>();
+        preview.placeHolder.AddComponent<Image>().enabled = false;
         preview.legs = Resources.Load<GameObject>("Models/Legs");
         preview.body = Resources.Load<GameObject>("Models/Body");
         preview.arms = Resources.Load<GameObject>("Models/Arms");
