@@ -84,7 +84,7 @@ public static class Engine
 
     static void Load(string name)
     {
-        if (!scenes.TryGetValue(name, out var build)) { Debug.LogError("Scene '" + name + "' was not added with Engine.AddScene."); return; }
+        if (!scenes.TryGetValue(name, out var build)) { Debug.Log("Error: scene '" + name + "' was not added with Engine.AddScene."); return; }
         foreach (var go in live.ToArray()) DestroyNow(go);
         destroyQueue.RemoveAll(d => d.obj.destroyed);
         activeScene = name;
@@ -178,7 +178,6 @@ public static class Engine
     internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
     {
         var co = new Coroutine { owner = owner, routine = routine ?? throw new ArgumentNullException(nameof(routine)) };
-        co.stack.Push(routine);
         coroutines.Add(co);
         Step(co);
         return co;
@@ -198,34 +197,19 @@ public static class Engine
         {
             GameObject go = co.owner.gameObject;
             if (co.owner.destroyed || go == null || go.destroyed) Finish(co);
-            else if (!co.done && co.lastFrame != frameCount && go.activeInHierarchy && time + 1e-4f >= co.resumeAt
-                     && (co.waitFor == null || co.waitFor.done)) Step(co);
+            else if (!co.done && co.lastFrame != frameCount && go.activeInHierarchy && time + 1e-4f >= co.resumeAt) Step(co);
         }
     }
 
-    // Runs the coroutine up to its next yield; a yielded IEnumerator runs nested.
+    // Runs the coroutine up to its next yield.
     static void Step(Coroutine co)
     {
         if (inFrame) co.lastFrame = frameCount;
-        co.waitFor = null;
-        while (!co.done)
-        {
-            IEnumerator top = co.stack.Peek();
-            bool more;
-            try { more = top.MoveNext(); }
-            catch (Exception e) { Debug.LogException(e); Finish(co); return; }
-            if (co.done) return;
-            if (!more)
-            {
-                co.stack.Pop();
-                if (co.stack.Count == 0) Finish(co);
-                continue;
-            }
-            if (top.Current is IEnumerator nested) { co.stack.Push(nested); continue; }
-            if (top.Current is WaitForSeconds w) co.resumeAt = time + w.seconds;
-            co.waitFor = top.Current as Coroutine;
-            return;
-        }
+        bool more;
+        try { more = co.routine.MoveNext(); }
+        catch (Exception e) { Debug.LogException(e); Finish(co); return; }
+        if (!more) Finish(co);
+        else if (co.routine.Current is WaitForSeconds w) co.resumeAt = time + w.seconds;
     }
 }
 
@@ -241,9 +225,7 @@ public sealed class Coroutine : YieldInstruction
 {
     internal MonoBehaviour owner;
     internal IEnumerator routine;
-    internal readonly Stack<IEnumerator> stack = new();
     internal float resumeAt;
-    internal Coroutine waitFor;
     internal int lastFrame = -1;
     internal bool done;
     internal Coroutine() { }
@@ -256,7 +238,7 @@ public static class Time
     public static float time => Engine.time;
 }
 
-public enum KeyCode { None, Space, A, C, D, P, S, W, Alpha1, Alpha2, Alpha3, Alpha4, Mouse0 }
+public enum KeyCode { Space, A, D }
 
 public static class Input
 {
@@ -268,13 +250,8 @@ public static class Input
 
     public static bool GetKey(string name) => now.Contains(name);
     public static bool GetKeyDown(string name) => now.Contains(name) && !before.Contains(name);
-    public static bool GetKeyUp(string name) => before.Contains(name) && !now.Contains(name);
-    public static bool GetKey(KeyCode key) => GetKey(Name(key));
-    public static bool GetKeyDown(KeyCode key) => GetKeyDown(Name(key));
-    public static bool GetKeyUp(KeyCode key) => GetKeyUp(Name(key));
+    public static bool GetKeyUp(KeyCode key) { string name = key.ToString().ToLowerInvariant(); return before.Contains(name) && !now.Contains(name); }
     public static bool GetMouseButton(int button) => GetKey("mouse" + button);
-    public static bool GetMouseButtonDown(int button) => GetKeyDown("mouse" + button);
-    static string Name(KeyCode key) => key.ToString().Replace("Alpha", "").ToLowerInvariant();
 }
 
 public static class Resources

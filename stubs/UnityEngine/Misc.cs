@@ -10,8 +10,6 @@ public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 public static class Debug
 {
     public static void Log(object message) => Console.WriteLine(message);
-    public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-    public static void LogError(object message) => Console.WriteLine("Error: " + message);
 
     public static void LogException(Exception e)
     {
@@ -43,23 +41,18 @@ public static class Application
 
 public class Material : Object
 {
-    public Material() { }
     public Material(string name) { this.name = name; }
 }
 
 public class Renderer : Component
 {
     public Material material { get; set; }
-    public bool enabled { get; set; } = true;
 }
-
-public class MeshRenderer : Renderer { }
 
 public class Camera : Behaviour { }
 
 public class CanvasGroup : Behaviour
 {
-    public float alpha { get; set; } = 1;
     public bool interactable { get; set; } = true;
     public bool blocksRaycasts { get; set; } = true;
 }

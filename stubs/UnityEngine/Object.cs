@@ -31,7 +31,6 @@ public class Object
     public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.QueueDestroy(obj, t); }
 
     public static Object Instantiate(Object original) => Clone(original, null, null);
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position, rotation);
     public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, position, rotation);
 
@@ -102,7 +101,6 @@ public sealed class GameObject : Object
     public int layer;
     public Transform transform { get; }
 
-    public GameObject() : this("New Game Object") { }
     public GameObject(string name) : this(name, Type.EmptyTypes) { }
     public GameObject(string name, params Type[] components)
     {
@@ -141,7 +139,6 @@ public sealed class GameObject : Object
 
     public T[] GetComponents<T>() => components.OfType<T>().ToArray();
     public T GetComponentInChildren<T>(bool includeInactive = false) => InChildren<T>(includeInactive).FirstOrDefault();
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => InChildren<T>(includeInactive).ToArray();
 
     IEnumerable<T> InChildren<T>(bool includeInactive)
     {
@@ -167,7 +164,6 @@ public class Component : Object
     public T GetComponent<T>() => gameObject.GetComponent<T>();
     public T[] GetComponents<T>() => gameObject.GetComponents<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 }
 
 public class Behaviour : Component
@@ -180,11 +176,8 @@ public class MonoBehaviour : Behaviour
     internal bool awoken, started;
 
     public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-    public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.routine == routine);
-    public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
     public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
     public static void print(object message) => Debug.Log(message);
 }
 
 [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }

@@ -24,7 +24,6 @@ public class Rigidbody : Component
     public bool useGravity { get; set; } = true;
     public bool isKinematic { get; set; }
 
-    public void AddForce(Vector3 force) => m_Force += force;
     public void AddRelativeForce(Vector3 force) => m_Force += transform.rotation * force;
 }
 
@@ -38,15 +37,14 @@ public abstract class Collider : Component
     {
         get
         {
-            Vector3 s = Vector3.Scale(LocalSize, transform.lossyScale);
-            return new(transform.TransformPoint(center), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
+            return new(transform.TransformPoint(center), LocalSize);
         }
     }
 }
 
 public class BoxCollider : Collider
 {
-    public Vector3 size { get; set; } = Vector3.one;
+    public Vector3 size { get; set; } = new(1, 1, 1);
     internal override Vector3 LocalSize => size;
 }
 
@@ -169,9 +167,6 @@ public static class Physics
             if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) Engine.Send(mb, message, new Collision(other));
     }
 
-    public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity) =>
-        Raycast(origin, direction, out _, maxDistance);
-
     // Nearest box hit along the ray; a box around the origin is not hit.
     public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
     {
@@ -204,7 +199,6 @@ public static class Physics
         return found;
     }
 
-    public static bool Linecast(Vector3 start, Vector3 end) => Linecast(start, end, out _);
     public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) =>
         Raycast(start, end - start, out hitInfo, (end - start).magnitude);
 }

@@ -14,7 +14,6 @@ public class Transform : Component
 
     public Vector3 localPosition { get; set; }
     public Quaternion localRotation { get; set; } = Quaternion.identity;
-    public Vector3 localScale { get; set; } = Vector3.one;
 
     public Transform parent { get => m_Parent; set => SetParent(value, true); }
     public int childCount => children.Count;
@@ -32,40 +31,32 @@ public class Transform : Component
         set => localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
     }
 
-    public Vector3 lossyScale => m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale);
     public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-    public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
     public Vector3 forward => rotation * Vector3.forward;
     public Vector3 up => rotation * Vector3.up;
     public Vector3 right => rotation * Vector3.right;
 
     public Vector3 TransformPoint(Vector3 p)
     {
-        Vector3 r = localPosition + localRotation * Vector3.Scale(localScale, p);
+        Vector3 r = localPosition + localRotation * p;
         return m_Parent == null ? r : m_Parent.TransformPoint(r);
     }
 
     public Vector3 InverseTransformPoint(Vector3 p)
     {
         if (m_Parent != null) p = m_Parent.InverseTransformPoint(p);
-        return Divide(Quaternion.Inverse(localRotation) * (p - localPosition), localScale);
+        return Quaternion.Inverse(localRotation) * (p - localPosition);
     }
-
-    public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-
-    static Vector3 Divide(Vector3 a, Vector3 b) =>
-        new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 
     public void SetParent(Transform p, bool worldPositionStays = true)
     {
-        Vector3 pos = position, scale = lossyScale;
+        Vector3 pos = position;
         Quaternion rot = rotation;
         Link(p);
         if (worldPositionStays)
         {
             position = pos;
             rotation = rot;
-            localScale = p == null ? scale : Divide(scale, p.lossyScale);
         }
         Engine.AwakeTree(gameObject);
     }
@@ -81,11 +72,9 @@ public class Transform : Component
     {
         localPosition = t.localPosition;
         localRotation = t.localRotation;
-        localScale = t.localScale;
     }
 
     public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) => Turn(Quaternion.Euler(eulers), relativeTo);
-    public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
     public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) => Turn(Quaternion.AngleAxis(angle, axis), relativeTo);
 
     void Turn(Quaternion q, Space relativeTo)
@@ -95,10 +84,8 @@ public class Transform : Component
     }
 
     public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
-        position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
+        position += relativeTo == Space.Self ? rotation * translation : translation;
     public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-
-    public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
 }
 
 public class RectTransform : Transform
