@@ -172,6 +172,7 @@ public class LevelTests : GameTest
         Named("Wave Spawn").SetActive(false);
         GameObject enemy = Enemy();
         player.transform.position = new Vector3(0, 1.5f, -60);
+        mech.totalHealth = mech.currentHealth = 1000000;
         Engine.Frame();
         StrictlyFireAction fire = enemy.GetComponent<StrictlyFireAction>();
         Assert.True(fire.IsActionInEffect);
@@ -183,6 +184,8 @@ public class LevelTests : GameTest
             definition.getCurrentWeapon().lastShot = 0;
             return Named("Bullet(Clone)") != null || Named("Missle(Clone)") != null;
         }, 600, "the enemy fires");
+        Until(() => mech.currentHealth < mech.totalHealth, 60, "the bullet hits the player");
+        Assert.Equal("Health: " + mech.currentHealth, Find<Text>("Health").text);
         Transform agent = enemy.GetComponent<MechAIPilot>().MechNavigationAgent.transform;
         player.transform.position = new Vector3(80, 1.5f, agent.position.z);
         Until(() => agent.position.x > 5, 60, "the path follows the player");
@@ -192,7 +195,7 @@ public class LevelTests : GameTest
         Assert.False(fire.IsActionInEffect);
         Assert.True(enemy.GetComponent<FireAndDodgeAction>().IsActionInEffect);
 
-        Until(() => fire.IsActionInEffect, 600, "firing again after the dodge");
+        Until(() => fire.IsActionInEffect && enemy.transform.position.y < 2f, 1200, "firing again on the ground after the dodge");
         definition.currentHealth = (int)(definition.totalHealth * 0.15f);
         Engine.Frame();
         StrictlyDodgeAction dodge = enemy.GetComponent<StrictlyDodgeAction>();
