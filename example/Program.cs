@@ -121,14 +121,14 @@ public static class Program
                 Text text = gameObject.GetComponent<Text>();
                 if (text == null)
                     continue;
-                string shown = text.enabled && Shown(gameObject) ? text.text : null;
+                string shown = text.enabled && Shown(gameObject) ? text.text.TrimEnd('\n').Replace("\n", " | ") + (text.fontStyle == FontStyle.Bold ? " (bold)" : "") : null;
                 string before;
                 texts.TryGetValue(text, out before);
                 if (shown != before && !string.IsNullOrEmpty(shown))
                 {
                     Transform parent = gameObject.transform.parent;
                     string label = parent != null && parent.GetComponent<Button>() != null ? "button" : "text";
-                    Console.WriteLine("{0}: {1}{2}", label, shown.TrimEnd('\n').Replace("\n", " | "), text.fontStyle == FontStyle.Bold ? " (bold)" : "");
+                    Console.WriteLine("{0}: {1}", label, shown);
                 }
                 texts[text] = shown;
             }

@@ -24,6 +24,7 @@ public class BuyButtonScript : MonoBehaviour {
 
             ButtonFactory.instance.createButton(piece, text, ownerButton.GetComponent<ButtonData>().garageManager, null, null, false);
             Destroy(ownerButton);
+            piece = null;
             DataHandler.instance.saveData();
         }
     }

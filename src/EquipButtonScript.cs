@@ -16,12 +16,14 @@ public class EquipButtonScript : MonoBehaviour {
 
     public void purchase() {
         if (piece != null) {
-            DataHandler.instance.data.attemptPurchase(piece.pieceID, piece.price);
+            MechConstruct mech = DataHandler.instance.data.mech;
+            PieceBackWeapon back = piece as PieceBackWeapon;
+            mech.setMechPieces(piece as PieceHead ?? mech.head, piece as PieceBody ?? mech.body, piece as PieceLegs ?? mech.legs, piece as PieceArms ?? mech.arms,
+                piece as PieceMainWeapon ?? mech.mainWeapon, piece as PieceOffhandWeapon ?? mech.offhandWeapon,
+                back != null && mech.backLeftWeapon == null ? back : mech.backLeftWeapon,
+                back != null && mech.backLeftWeapon != null ? back : mech.backRightWeapon);
             Text text = GameObject.FindGameObjectWithTag("DetailsPanel").GetComponentInChildren<Text>();
             text.text = string.Empty;
-
-            ButtonFactory.instance.createButton(piece, text, ownerButton.GetComponent<ButtonData>().garageManager, null, null, false);
-            Destroy(ownerButton);
             DataHandler.instance.saveData();
         }
     }

@@ -51,6 +51,7 @@ public class MenuManager : MonoBehaviour
             default:
                 this.moneyText.enabled = false;
                 this.pieceDataText.text = string.Empty;
+                BuyButtonScript.piece = EquipButtonScript.piece = null;
                 break;
         }
     }

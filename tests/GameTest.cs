@@ -21,7 +21,7 @@ public abstract class GameTest
         Scenes.Register();
         DataHandler.instance.data = new DataHandler.GameData();
         DataHandler.instance.saveData();
-        BuyButtonScript.piece = null;
+        BuyButtonScript.piece = EquipButtonScript.piece = null;
     }
 
     protected static void Load(string scene)

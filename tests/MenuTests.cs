@@ -64,9 +64,36 @@ public class MenuTests : GameTest
         Click("SA1000 Body");
         Assert.Equal(PieceDictionary.instance.bodyList[0].ToString(), Find<Text>("Details").text);
         Assert.Equal("Body(Clone)", PreviewItem.prevPart.name);
+    }
+
+    [Fact]
+    public void EquipPutsABoughtPartOnTheMechTheLevelGetsFree()
+    {
+        Load("Menu");
+        Engine.Frame();
+        Click("Shop");
+        Click("OFFHAND_WEPAON");
+        Click("Blaster");
+        Click("Buy");
+        Click("Back");
+        Click("Garage");
+        Click("OFFHAND_WEPAON");
+        Click("Blaster");
         Click("Equip");
+        Assert.Equal(100000 - 11500, Money);
         Assert.Equal(string.Empty, Find<Text>("Details").text);
-        Assert.Equal(new[] { "SA1000 Body" }, Labels("Garage BODY"));
+        Assert.Equal(new[] { "Blaster" }, Labels("Garage OFFHAND_WEPAON"));
+        Assert.Equal("Blaster", DataHandler.instance.data.mech.offhandWeapon.pieceName);
+        Assert.Equal("Hand Gun", DataHandler.instance.data.mech.mainWeapon.pieceName);
+        DataHandler.instance.loadData();
+        Assert.Equal("Blaster", DataHandler.instance.data.mech.offhandWeapon.pieceName);
+
+        Click("Back");
+        Click("Start");
+        Engine.Frame();
+        Frames(1, "2");
+        Assert.Equal(MechConstruct.weaponSlot.OFFHAND, Find<MechProperties>("Player").definition.currentWeapon);
+        Assert.Equal(FontStyle.Bold, Find<Text>("Offhand Weapon").fontStyle);
     }
 
     [Fact]
@@ -105,6 +132,10 @@ public class MenuTests : GameTest
     {
         Load("Menu");
         Engine.Frame();
+        Click("Garage");
+        Click("BODY");
+        Click("SA1000 Body");
+        Click("Back");
         Click("Shop");
         Click("Buy");
         Assert.Equal(100000, Money);
@@ -120,6 +151,11 @@ public class MenuTests : GameTest
         Click("Buy");
         Assert.Equal(0, Money);
         Assert.True(DataHandler.instance.data.ownsPiece(PieceDictionary.instance.bodyList[4].pieceID));
+
+        DataHandler.instance.data.money = 5000;
+        Click("Buy");
+        Assert.Equal(5000, Money);
+        Assert.Equal(new[] { "SA1000 Body", "FA1000 Body" }, Labels("Garage BODY"));
     }
 
     [Fact]

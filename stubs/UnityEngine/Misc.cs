@@ -27,7 +27,7 @@ public static class Application
     {
         get
         {
-            string path = dataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "MechGame");
+            string path = dataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "unity3d", "MechGame");
             Directory.CreateDirectory(path);
             return path;
         }
