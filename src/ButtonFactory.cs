@@ -35,7 +35,7 @@ public class ButtonFactory : MonoBehaviour {
         });
         b.GetComponentInChildren<Text>().text = piece.pieceName;
 
-        return prefab;
+        return button;
     }
 
 

@@ -22,7 +22,7 @@ public class DataHandler : MonoBehaviour {
 
     public void saveData() {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Create(Application.persistentDataPath +
+        using FileStream file = File.Create(Application.persistentDataPath +
                                             "/" + filename);
         bf.Serialize(file, this.data);
         file.Close();
@@ -33,7 +33,7 @@ public class DataHandler : MonoBehaviour {
                 "/" + filename)) {
 
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath +
+            using FileStream file = File.Open(Application.persistentDataPath +
                         "/" + filename, FileMode.Open);
             this.data = (GameData)bf.Deserialize(file);
             file.Close();

@@ -158,7 +158,7 @@ public class PlayerPilot : MonoBehaviour
 	}
 
 	// Called on every physics step
-	// Use this for the jetpack and key release inputs
+	// Use this for the jetpack and stopping the animations of released keys
 	void FixedUpdate()
 	{
 		// If the space key is pressed on the controller
@@ -174,20 +174,21 @@ public class PlayerPilot : MonoBehaviour
             AudioManager.Instance.playSFX(AudioManager.SFXType.JETPACK, 0);
         }
 
-		// If the spacebar is released, stop playing this fly animation
-		if (Input.GetKeyUp(KeyCode.Space))
+		// If the spacebar is not held, stop playing this fly animation. A key's release is seen
+		// only in its frame's Update, and a frame may have no physics step, so the held state is read.
+		if (!Input.GetKey("space"))
 		{
 			this.GetComponent<MechController>().StopAnimation(true, false, false);
 		}
 
-		// If the a key is release from the keyboard the stop the animation activated when moving left
-		if(Input.GetKeyUp(KeyCode.A))
+		// If the a key is not held, stop the animation activated when moving left
+		if(!Input.GetKey("a"))
 		{
 			this.GetComponent<MechController>().StopAnimation(false, true, false);
 		}
 
-		// If the d key is released, stop the animation from moving right
-		if(Input.GetKeyUp(KeyCode.D))
+		// If the d key is not held, stop the animation from moving right
+		if(!Input.GetKey("d"))
 		{
 			this.GetComponent<MechController>().StopAnimation(false, false, true);
 		}

@@ -238,8 +238,6 @@ public static class Time
     public static float time => Engine.time;
 }
 
-public enum KeyCode { Space, A, D }
-
 public static class Input
 {
     static HashSet<string> held = new(), now = new(), before = new();
@@ -250,7 +248,6 @@ public static class Input
 
     public static bool GetKey(string name) => now.Contains(name);
     public static bool GetKeyDown(string name) => now.Contains(name) && !before.Contains(name);
-    public static bool GetKeyUp(KeyCode key) { string name = key.ToString().ToLowerInvariant(); return before.Contains(name) && !now.Contains(name); }
     public static bool GetMouseButton(int button) => GetKey("mouse" + button);
 }
 
