@@ -176,7 +176,7 @@ public class PlayerPilot : MonoBehaviour
 
 		// If the spacebar is not held, stop playing this fly animation. A key's release is seen
 		// only in its frame's Update, and a frame may have no physics step, so the held state is read.
-		if (!Input.GetKey("space"))
+		if (!jetPackActive)
 		{
 			this.GetComponent<MechController>().StopAnimation(true, false, false);
 		}
