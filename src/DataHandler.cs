@@ -63,7 +63,7 @@ public class DataHandler : MonoBehaviour {
         }
 
         public bool attemptPurchase(int pieceID, int value) {
-            if (this.money >= value) {
+            if (this.money >= value && !this.ownsPiece(pieceID)) {
                 this.money -= value;
                 this.addOwnedPiece(pieceID);
                 return true;

@@ -156,6 +156,8 @@ public class MenuTests : GameTest
         Click("Buy");
         Assert.Equal(5000, Money);
         Assert.Equal(new[] { "SA1000 Body", "FA1000 Body" }, Labels("Garage BODY"));
+        Assert.False(DataHandler.instance.data.attemptPurchase(PieceDictionary.instance.bodyList[4].pieceID, 5000));
+        Assert.Equal(5000, Money);
     }
 
     [Fact]
