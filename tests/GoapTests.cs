@@ -50,7 +50,7 @@ public class GoapTests : GameTest
 
         BaseWorldState world = new BaseWorldState();
         world.SetStateValue(TestWorldState.Yellow, true);
-        Plan fromOrange = actor.GetComponent<GetGreen>().GenerateFirstValidSubplan(goal, world, actions, new HashSet<BaseAction>());
-        Assert.Equal(new[] { "GetOrange", "GetGreen" }, fromOrange.Actions.Select(a => a.ToString()));
+        Plan fromGreen = actor.GetComponent<GetGreen>().GenerateFirstValidSubplan(goal, world, actions, new HashSet<BaseAction>());
+        Assert.Equal(new[] { "GetOrange", "GetGreen" }, fromGreen.Actions.Select(a => a.ToString()));
     }
 }
